@@ -1,0 +1,7 @@
+public enum InterstitialEvent
+{
+    OPENED,
+    LOADED,
+    FAILED,
+    CLOSED
+}

@@ -1,0 +1,7 @@
+public enum RewardedVideoEvent
+{
+    OPENED,
+    REWARDED,
+    CLOSED,
+    FAILED
+}
