@@ -1,12 +1,15 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 Scene.Build();
 Scene.Run(0.5f);
+Console.WriteLine(Scene.Status());
 string line;
 while ((line = Console.ReadLine()) != null)
 {
     var words = line.Trim().Split(' ');
+    float Number(int index) => float.Parse(words[index], CultureInfo.InvariantCulture);
     Console.WriteLine("> " + line.Trim());
     switch (words[0])
     {
@@ -14,13 +17,40 @@ while ((line = Console.ReadLine()) != null)
             PrefsManager.zTagsAmount = int.Parse(words[1]);
             UIController.Instance.UpdateZTagsAmountUI();
             Console.WriteLine(Scene.UpgradeScreen());
-            break;
+            continue;
         case "upgrade":
             Scene.Tap(UIController.Instance.upgradeGunButton);
             Console.WriteLine(Scene.UpgradeScreen());
+            continue;
+        case "fire":
+            WeaponsManager.Instance.weaponScript.FireCheck();
+            break;
+        case "reload":
+            Scene.Tap(HUDController.Instance.reloadButton);
+            break;
+        case "r":
+            Input.PressKey(KeyCode.R);
+            break;
+        case "swap":
+            Scene.Tap(WeaponsManager.Instance.swapWeaponButton.GetComponent<UnityEngine.UI.Button>());
+            break;
+        case "aim":
+            Scene.Aim(words[1] == "enemy");
+            break;
+        case "mouse":
+            Input.SetAxis("Mouse X", Number(1));
+            Input.SetAxis("Mouse Y", Number(2));
+            Scene.Run(0.25f);
+            Input.SetAxis("Mouse X", 0);
+            Input.SetAxis("Mouse Y", 0);
+            break;
+        case "wait":
+            Scene.Run(Number(1));
             break;
         default:
-            Console.WriteLine("commands: ztags N | upgrade");
-            break;
+            Console.WriteLine("commands: ztags N | upgrade | fire | reload | r | swap | aim enemy | aim away | mouse X Y | wait S");
+            continue;
     }
+    Scene.Run(Scene.frame);
+    Console.WriteLine(Scene.Status());
 }
