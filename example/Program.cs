@@ -44,11 +44,14 @@ while ((line = Console.ReadLine()) != null)
             Input.SetAxis("Mouse X", 0);
             Input.SetAxis("Mouse Y", 0);
             break;
+        case "zombie":
+            Scene.ZombieWalksUp();
+            break;
         case "wait":
             Scene.Run(Number(1));
             break;
         default:
-            Console.WriteLine("commands: ztags N | upgrade | fire | reload | r | swap | aim enemy | aim away | mouse X Y | wait S");
+            Console.WriteLine("commands: ztags N | upgrade | fire | reload | r | swap | aim enemy | aim away | mouse X Y | zombie | wait S");
             continue;
     }
     Scene.Run(Scene.frame);

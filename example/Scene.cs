@@ -105,6 +105,15 @@ public static class Scene
         shootPoint.forward = (atZombie && zombie != null) ? zombie.transform.position - shootPoint.position : new Vector3(1, 0, 0);
     }
 
+    public static void ZombieWalksUp()
+    {
+        for (int i = 0; i < 200 && zombie != null && !FPSExtender.Instance.isPlayerDead; i++)
+        {
+            zombie.transform.position = Vector3.Lerp(zombie.transform.position, FPSExtender.Instance.transform.position, 0.05f);
+            Engine.Step(frame);
+        }
+    }
+
     public static string CrossHairColour()
     {
         var crossHairPoint = HUDController.Instance.crossHairPoint;
@@ -118,7 +127,9 @@ public static class Scene
         var weapon = manager.weaponScript;
         return $"{manager.activeWeapon.tag}{(manager.activeWeapon.activeSelf ? "" : " (put away)")}{(manager.isSwapping ? " (swapping)" : "")}"
             + $" | mag {weapon.currentBulletsText.text} left {weapon.bulletsLeftText.text} | crosshair {CrossHairColour()}"
-            + $" | swap button {manager.swapWeaponButton.GetComponent<Image>().sprite.name} | weapon holder {manager.weaponHolder.localPosition}";
+            + $" | swap button {manager.swapWeaponButton.GetComponent<Image>().sprite.name} | weapon holder {manager.weaponHolder.localPosition}"
+            + $" | zombie {(zombie == null ? "dead" : $"health {zombie.GetComponent<EnemyController>().health} at {zombie.transform.position}")}"
+            + $" | player {(FPSExtender.Instance.isPlayerDead ? "dead" : "alive")}";
     }
 
     public static string UpgradeScreen()

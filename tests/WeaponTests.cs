@@ -4,7 +4,7 @@ using Xunit;
 
 public class WeaponTests
 {
-    static Weapon Start()
+    internal static Weapon Start()
     {
         Scene.Build();
         Scene.Run(0.5f);
