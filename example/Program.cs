@@ -22,6 +22,24 @@ while ((line = Console.ReadLine()) != null)
             Scene.Tap(UIController.Instance.upgradeGunButton);
             Console.WriteLine(Scene.UpgradeScreen());
             continue;
+        case "leaderboard":
+            LeaderboardHandler.ShowLeaderboard();
+            continue;
+        case "score":
+            LeaderboardHandler.PostScore(words[1] == "kills" ? LeaderboardHandler.aftermathKills : LeaderboardHandler.aftermathDistance, int.Parse(words[2]));
+            continue;
+        case "banner":
+            GoogleMobileAdsManager.Instance.ShowBanner();
+            continue;
+        case "hide":
+            GoogleMobileAdsManager.Instance.HideBanner();
+            continue;
+        case "interstitial":
+            GoogleMobileAdsManager.Instance.ShowInterstitial(e => Console.WriteLine("interstitial callback: " + e));
+            continue;
+        case "rewarded":
+            GoogleMobileAdsManager.Instance.ShowRewardedVideo(e => Console.WriteLine("rewarded video callback: " + e));
+            continue;
         case "fire":
             WeaponsManager.Instance.weaponScript.FireCheck();
             break;
@@ -51,7 +69,8 @@ while ((line = Console.ReadLine()) != null)
             Scene.Run(Number(1));
             break;
         default:
-            Console.WriteLine("commands: ztags N | upgrade | fire | reload | r | swap | aim enemy | aim away | mouse X Y | zombie | wait S");
+            Console.WriteLine("commands: ztags N | upgrade | fire | reload | r | swap | aim enemy | aim away | mouse X Y | zombie | wait S"
+                + " | leaderboard | score distance|kills N | banner | hide banner | interstitial | rewarded");
             continue;
     }
     Scene.Run(Scene.frame);

@@ -87,6 +87,14 @@ public static class Scene
         var wall = new GameObject("Wall").AddComponent<SphereCollider>();
         wall.transform.position = new Vector3(10, 0, 0);
         wall.radius = 2;
+
+        ///Google Play Games and Google Mobile Ads; the ads manager is kept across scenes
+        LeaderboardHandler.Activate();
+        var ads = new GameObject("Google Mobile Ads").AddComponent<GoogleMobileAdsManager>();
+        ads.AndroidBannerAdUnitID = "banner-unit";
+        ads.AndroidInterstitialAdUnitID = "interstitial-unit";
+        ads.AndroidRewardedVideoAdUnitID = "rewarded-video-unit";
+        ads.loadAttempts = 2;
     }
 
     public static void Run(float seconds)
