@@ -503,11 +503,11 @@ namespace UnityEngine
         internal void Advance(float deltaTime)
         {
             elapsed += deltaTime;
-            if (state == defaultState || elapsed < states.GetValueOrDefault(state ?? "").length)
+            var (length, eventMethod) = states.GetValueOrDefault(state ?? "");
+            if (state == defaultState || elapsed < length)
             {
                 return;
             }
-            var eventMethod = states.GetValueOrDefault(state).eventMethod;
             Play(defaultState);
             if (eventMethod != null)
             {
