@@ -34,12 +34,15 @@ public class ServiceTests
     }
 
     [Fact]
-    public void BannerShowsAndHidesAndAnEmptyAdUnitFailsToLoad()
+    public void BannerShowsHidesIsDestroyedAndAnEmptyAdUnitFailsToLoad()
     {
         Scene.Build();
         var ads = GoogleMobileAdsManager.Instance;
+        ads.DestroyBanner();
         Assert.Contains("[ad] banner banner-unit shows", Output(ads.ShowBanner));
         Assert.Contains("[ad] banner hidden", Output(ads.HideBanner));
+        ads.DestroyBanner();
+        Assert.Contains("Banner Loaded", Output(ads.ShowBanner));
         ads.AndroidBannerAdUnitID = "";
         var failed = Output(ads.RequestBanner);
         ads.AndroidBannerAdUnitID = "banner-unit";

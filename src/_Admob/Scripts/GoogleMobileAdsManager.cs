@@ -81,7 +81,11 @@ public class GoogleMobileAdsManager : MonoBehaviour
 
     public void DestroyBanner()
     {
-        bannerView.Destroy();
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+            bannerView = null;
+        }
     }
 
     void OnBannerAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
