@@ -268,7 +268,6 @@ public class Weapon : MonoBehaviour
         ///reload logic
         if (currentBullets < bulletsPerMag && bulletsLeft > 0)
         {
-            var anState = anim.GetCurrentAnimatorStateInfo(0);
             anim.CrossFadeInFixedTime("reload", 0.1f);
         }
 
