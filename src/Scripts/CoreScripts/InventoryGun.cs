@@ -75,7 +75,7 @@ public class InventoryGun : ScriptableObject
         var damageCalculation = damage / maxDamage;
         UIController.Instance.damageSliderImage.fillAmount = damageCalculation;
 
-        var capacityCalculation = (float)magCapacity / (float)maxCapacity;
+        var capacityCalculation = (float)magCapacity / maxCapacity;
         UIController.Instance.capacitySliderImage.fillAmount = capacityCalculation;
 
 
